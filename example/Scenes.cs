@@ -373,7 +373,7 @@ public static class Scenes
         dp.back = Clickable(Obj("Back", null, -4, 4, "Button_Back"));
         dp.back.AddComponent<SceneChangeButton>().levelName = "GameScene";
 
-        var spot = Obj("Spotlight", null, 0, 3, "Light_Shiny").AddComponent<CFX_Demo_RotateCamera>();
+        var spot = Obj("Spotlight", null, 3, 0, "Light_Shiny").AddComponent<CFX_Demo_RotateCamera>();
         spot.rotationCenter = gallery.transform;
         Obj("Sparkle", null, 0, -2, "Sparkle").AddComponent<CFX_Demo_Translate>().speed = 0.5f;
     }

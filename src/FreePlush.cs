@@ -59,10 +59,11 @@ public class FreePlush : MonoBehaviour
 
 
 	/// <summary>
-	/// Adds to unlockCount without resetting it, so each call counts on top of the last.
+	/// Counts the unlocked plushes into unlockCount, from 0 on every call.
 	/// </summary>
 	public void ShowUnlockedList()
 	{
+		unlockCount = 0;
 		if(PlayerPrefs.GetInt(".P_Cat",0)== 1)
 		{
 			unlockCount++;

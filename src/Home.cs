@@ -72,8 +72,7 @@ public class Home : MonoBehaviour
 	/// </summary>
 	public string SearchByType (PLUSHTYPE pl)
 	{
-		int a = targetPlush.BinarySearch (pl);
-		a = Mathf.Abs (a);
+		int a = targetPlush.IndexOf (pl);
 		
 		if (targetPlush [a] == PLUSHTYPE.BUG)
 		{

@@ -112,8 +112,6 @@ public class LevelManager : MonoBehaviour
 		// The first FillTime tick runs right away. Later ticks run every 0.05 s through Invoke.
 		FillTime();
         
-        score.AddBonusScore(bonusScore);
-        
         zoomOut = true;
         
         // This must run before the check below. It only acts when ActivatePlush set newUnlock
@@ -133,9 +131,9 @@ public class LevelManager : MonoBehaviour
 
 	/// <summary>
 	/// Counts toFill up by one per tick, every 0.05 s, and shows toFill x 25 as the bonus. For
-	/// example, fillTime 8 shows 1x25=25 through 7x25=175. The eighth tick resets toFill to 0 and
-	/// stops, leaving bonusScore at 175. With fillTime 0 or 1 the first tick stops at once and the
-	/// text is not updated.
+	/// example, fillTime 8 shows 1x25=25 through 7x25=175. The eighth tick adds the 175 shown to
+	/// the score, resets toFill to 0 and stops. With fillTime 0 or 1 the first tick stops at once,
+	/// the text is not updated and the bonus added is 0.
 	/// </summary>
 	private void FillTime()
 	{
@@ -147,6 +145,7 @@ public class LevelManager : MonoBehaviour
 		// The counter is reset on the last tick, so the next level starts counting from zero.
 		if(toFill >= fillTime)
 		{
+			score.AddBonusScore(bonusScore);
 			toFill = 0;
 			return;
 		}
@@ -879,6 +878,9 @@ public class LevelManager : MonoBehaviour
         if (hasGameStarted)
             return; 
         
+        if (!mainMenu.activeSelf)
+            return;
+
         if (creditsScreen.activeSelf)
             return;
 
@@ -1037,13 +1039,17 @@ public class LevelManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Saves the play time and streak, then reloads the scene. firstStart and isDay are static and
-    /// survive the reload, so the Google Play login is not repeated.
+    /// Saves the play time and streak, unless GameOver already saved them for this game, then
+    /// reloads the scene. firstStart and isDay are static and survive the reload, so the Google
+    /// Play login is not repeated.
     /// </summary>
     public void Return2MainMenu()
     {
-        IStatic.SaveLongestPlayTime();
-        IStatic.SaveStreak();
+        if (!isGameOver)
+        {
+            IStatic.SaveLongestPlayTime();
+            IStatic.SaveStreak();
+        }
         hasGameStarted = false;
         score.EndScore();
         Application.LoadLevel("GameScene");

@@ -22,8 +22,7 @@ public class UnlockPlush : MonoBehaviour
             FreePlush.instance.ShowUnlockedList();
             UnityEngine.UI.Text unlockedText = GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>();
             int unlockedAvailabe = FreePlush.instance.unlockCount;
-            // The list counts 15 plushes, yet the remaining count uses 14.
-            if (( 15 - unlockedAvailabe) == 0)
+            if (( 14 - unlockedAvailabe) == 0)
             {
                 unlockedText.text = "Congrats!\nAll Plushes Unlocked.";
             } else

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static Action<string> SceneBuilder;
         /// <summary>Folder of the saved values and Application.dataPath.</summary>
         public static string DataPath = Path.Combine(AppContext.BaseDirectory, "data");
-        public static bool QuitRequested { get; internal set; }
+        public static bool QuitRequested { get; set; }
         public static string SceneName { get; private set; }
 
         internal class Invocation { public MonoBehaviour target; public string method; public float at; }
