@@ -56,6 +56,10 @@ public static class Program
         if (sr != null && sr.enabled && (sr.color.r < 1 || sr.color.g < 1 || sr.color.b < 1 || sr.color.a < 1)) line += $" color={sr.color}";
         var text = go.GetComponent<Text>()?.text ?? go.GetComponent<EffectManager>()?.Text;
         if (!string.IsNullOrEmpty(text)) line += " text=\"" + text.Replace("\n", "\\n") + "\"";
+        if (go.GetComponent<EffectManager>()?.playing >= 0) line += " (text effect playing)";
+        if (go.GetComponent<Animator>()?.lastTrigger is string trigger) line += " trigger=" + trigger;
+        if (go.GetComponent<AudioSource>() is AudioSource a)
+            line += $" clip={a.clip?.name} {(a.enabled && a.isPlaying ? "playing" : "silent")} volume={a.volume} pitch={a.pitch}";
         Console.WriteLine(line);
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) Show(child, depth + 1);
