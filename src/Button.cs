@@ -40,6 +40,8 @@ public class Button : MonoBehaviour
 		iTween.MoveTo(moon.gameObject, iTween.Hash( "x", 7.5f, "y", 1.4f,
             "time",2,"oncomplete", "Disable"));
 		Arrows.SetActive(true);
+		IStatic.currentTime = 0;
+		IStatic.currentStreak = 0;
 		lm.BeginGame();
 		transform.parent.gameObject.SetActive(false);
 	}

@@ -919,9 +919,6 @@ public class LevelManager : MonoBehaviour
         bonusScore = 0;
 
         newUnlock = false;
-
-        IStatic.currentTime = 0;
-        IStatic.currentStreak = 0;
     }
 
 	void InfoPanel()

@@ -121,4 +121,20 @@ public class RuleTests : GameTest
         Assert.Equal(0, Get<Score>("Score").score);
         Assert.Equal(30, Saved(".totalplayedgametime"));
     }
+
+    [Fact]
+    public void PlayTimeAndStreakCountOnAcrossLevelsUntilGameOver()
+    {
+        StartGame();
+        Sort();
+        Host.Wait(5);
+        int streak = Critter.critterCount + 2, seconds = 30 - Timer.GetCurrentTime() + 30;
+        ClearLevel();
+        Sort();
+        Host.Wait(30);
+        Assert.Equal(seconds, Saved(".totalplayedgametime"));
+        Assert.Equal(seconds, Saved(".longestplaytime"));
+        Assert.Equal(streak, Saved(".streak"));
+        Assert.Equal(streak, PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID_STREAK"]);
+    }
 }
