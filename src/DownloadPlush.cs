@@ -73,23 +73,17 @@ public float fadeSpeed = 1;
 		isMovingRight = true;
 		camMove +=20;
 		
-		// At the last plush, current is set to plushes.Count and the next button is hidden.
-		if(current >= plushes.Count -1)
-		{
+		// Reaching the last plush hides the next button.
+		if(current >= plushes.Count -2)
 			next.SetActive(false);
-			current = plushes.Count;
-			return;
-		}
-		else
+
+		if(current >=0)
 		{
-			if(current >=0)
-			{
-				if(!prev.activeSelf)
-					prev.SetActive(true);
-			}
-		
-			current+=1;	
+			if(!prev.activeSelf)
+				prev.SetActive(true);
 		}
+		
+		current+=1;	
 
 		GetComponent<SpriteRenderer>().enabled = true;
 		GetComponent<Collider2D>().enabled = true;
@@ -104,24 +98,18 @@ public float fadeSpeed = 1;
 		isCamMove =true;
 		isMovingRight =false;
 		camMove -=20;	
+		current-=1;
 		
-		// Going back to the first plush hides this capture button along with the prev button.
+		// Going back to the intro page hides this capture button along with the prev button.
 		if(current <=1)
 		{
 			prev.SetActive(false);
-			current =1;
 			GetComponent<SpriteRenderer>().enabled = false;
 			GetComponent<Collider2D>().enabled = false;
 		}
-		else
-		{
-			if(current < 14)
-			{
-				if(!next.activeSelf)
-					next.SetActive(true);
-			}
-			current-=1;
-		}
+
+		if(!next.activeSelf)
+			next.SetActive(true);
 
 	}
 
@@ -200,10 +188,10 @@ void Reenable()
 	{
 		isFade = true;
 		whiteSnapShot.color = Color.white;
-		GetComponent<SpriteRenderer>().enabled = true;
+		GetComponent<SpriteRenderer>().enabled = current > 1;
 		
-		prev.SetActive(true);
-	next.SetActive(true);
+		prev.SetActive(current > 1);
+	next.SetActive(current < plushes.Count -1);
 	back.SetActive(true);
 	googlePlay.SetActive(false);
 

@@ -335,24 +335,36 @@ public class JobTests : GameTest
     public void Job17_GalleryPagesAndCapture()
     {
         Load("PlushGallery");
+        for (int i = 0; i < 14; i++) Host.Click("Next");
+        Assert.Null(Find("Next"));
+        Host.Wait(2);
+        Assert.Equal(280, Camera.main.transform.position.x);
+        Capture("Bunny");
+        Assert.Null(Find("Next"));
+        Assert.Equal(Color.white.r, Get<SpriteRenderer>("Flash").color.r);
+        Host.Click("Prev");
+        Assert.NotNull(Find("Next"));
+        for (int i = 0; i < 13; i++) Host.Click("Prev");
+        Assert.Null(Find("Prev"));
+        Assert.False(Get<BoxCollider2D>("Capture").enabled);
         Host.Click("Next");
         Host.Wait(2);
         Assert.Equal(20, Camera.main.transform.position.x);
-        Assert.True(Find("Prev").activeSelf && Get<BoxCollider2D>("Capture").enabled);
-        var shot = Path.Combine(Host.DataPath, "screenshots", "Cat.png");
+        Capture("Cat");
+        Assert.True(Find("Prev").activeSelf && Find("Next").activeSelf);
+    }
+
+    /// <summary>Clicks Capture and checks that the shot is saved under the name, with the controls hidden until it is done.</summary>
+    static void Capture(string name)
+    {
+        var shot = Path.Combine(Host.DataPath, "screenshots", name + ".png");
         if (File.Exists(shot)) File.Delete(shot);
         Host.Click("Capture");
         Host.Wait(1.1f);
         Assert.True(File.Exists(shot));
-        Assert.Null(Find("Next"));
+        Assert.Null(Find("Back"));
         Host.Wait(1);
-        Assert.NotNull(Find("Next"));
-        Assert.Equal(Color.white.r, Get<SpriteRenderer>("Flash").color.r);
-        Host.Click("Prev");
-        Host.Click("Prev");
-        Assert.Null(Find("Prev"));
-        for (int i = 0; i < 15; i++) Host.Click("Next");
-        Assert.Null(Find("Next"));
+        Assert.NotNull(Find("Back"));
     }
 
     [Fact]
