@@ -72,12 +72,12 @@ public class ActiveLight : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Each call starts another Reset; an earlier one can clear isWrong before resetTime has passed
-	/// since this call.
+	/// Each call restarts Reset, so isWrong clears resetTime after the latest call.
 	/// </summary>
 	public void ChangeColor(){
 		isWrong = true;
 		isFade = true;
+		StopCoroutine ("Reset");
 		StartCoroutine ("Reset");
 	}
 

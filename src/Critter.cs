@@ -47,7 +47,8 @@ public class Critter : MonoBehaviour
 
 	/// <summary>
 	/// Spawns critterChainLength plushes above the spawner, each further back darker and smaller; a
-	/// tenth pass stops spawning and starts the fall instead.
+	/// tenth pass stops spawning and starts the fall instead, and a shorter chain falls once all
+	/// are spawned.
 	/// </summary>
 	public void InitAll()
 	{
@@ -58,7 +59,7 @@ public class Critter : MonoBehaviour
 
 		for(var i=0; i<critterChainLength;i++)
 		{
-			// Only nine plushes are ever instantiated here; reaching index 9 triggers Fall and
+			// At most nine plushes are instantiated here; reaching index 9 triggers Fall and
 			// ends the method.
 			if(i >= 9)
 			{
@@ -93,7 +94,7 @@ public class Critter : MonoBehaviour
 				
 			}
 		}
-		
+		Fall();
 	
 
 		
@@ -191,7 +192,10 @@ public class Critter : MonoBehaviour
 	/// </summary>
 	public void AddPlush()
 	{
-	
+		// With every unlocked prefab already chosen there is no plush left to add.
+		if(!prefabs.Exists(p => PlayerPrefs.GetInt("."+p.name) != 0 && !chosenCrits.Exists(c => c.name == p.name)))
+			return;
+
 
 		var sel = prefabs[Random.Range(0,prefabs.Count)];
 		if(PlayerPrefs.GetInt("."+sel.name) == 0)
@@ -340,7 +344,7 @@ public class Critter : MonoBehaviour
 	 
 
 	/// <summary>
-	/// Blocks taps while the chain runs; Explode restores canPlay when it stops.
+	/// Blocks taps while the chain runs; Explode restores canPlay when it stops with plushes left.
 	/// </summary>
 	public void CorutineStarter()
 	{
@@ -359,14 +363,14 @@ public class Critter : MonoBehaviour
 	 	{
 	 		bombEx = false;
 	 		exCount =0;
-	 		 canPlay =true;
+	 		 canPlay =critterCount > 0;
 	 		yield break;
 	 	}
 	 	if(critterCount == 0)
 	 	{
 	 		 bombEx =false;
 	 		exCount =0;
-	 		 canPlay =true;
+	 		 canPlay =false;
 	 		yield break;
 	 	}
 	 	Instantiate(explodeParticle,critters[0].transform.position,Quaternion.identity);

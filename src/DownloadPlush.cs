@@ -155,10 +155,10 @@ void TakeShot()
 		if(!Directory.Exists(Application.persistentDataPath+"/screenshots/"))
 		{
 			Directory.CreateDirectory(Application.persistentDataPath+"/screenshots/");
-			Application.CaptureScreenshot(Application.persistentDataPath+"/screenshots/"+plushes[current].name+".png");
 		}
 			
-			Application.CaptureScreenshot(plushes[current].name+".png");
+			// On the device the file name is relative to the persistent data path.
+			Application.CaptureScreenshot("screenshots/"+plushes[current].name+".png");
 			
 	}
 

@@ -85,6 +85,7 @@ public class RotateShinyLight : MonoBehaviour
 	{
 		isWrong = true;
 		isFade = true;
+		StopCoroutine("Reset");
 		StartCoroutine("Reset");
 	}
 	

@@ -17,6 +17,24 @@ public class RuleTests : GameTest
         PlayerPrefs.SetInt(".P_Turtle", 1);
         Critter.AddPlush();
         Assert.Equal(1, Lm.homeR.homeNumber);
+        Critter.AddPlush();
+        Critter.AddPlush();
+        Assert.Equal(2, Lm.homeR.homeNumber);
+    }
+
+    [Fact]
+    public void AChainOfNineOrFewerFallsIntoPlaceAndTakesTapsAfterAClear()
+    {
+        Critter.critterChainLength = 4;
+        StartGame();
+        Assert.Equal(new[] { 0f, 1.5f }, new[] { 0, 3 }.Select(i => Critter.critters[i].transform.position.y));
+        while (Critter.critters.Count > 0) Sort();
+        Host.Wait(3);
+        Critter.critterChainLength = 4;
+        Host.Tap();
+        Host.Wait(1.2f);
+        Sort();
+        Assert.Equal(3, Critter.critterCount);
     }
 
     [Fact]
@@ -24,7 +42,8 @@ public class RuleTests : GameTest
     {
         StartGame();
         var prefabs = Front.powerupTypes;
-        Front.powerupTypes = new[] { prefabs.First(p => p.GetComponent<BombPower>() != null) };
+        var bomb = new[] { prefabs.First(p => p.GetComponent<BombPower>() != null) };
+        Front.powerupTypes = bomb;
         Front.AddPowerUP();
         Host.Wait(0.1f);
         Sort();
@@ -53,6 +72,17 @@ public class RuleTests : GameTest
         int seconds = Timer.GetCurrentTime();
         Sort();
         Assert.Equal(seconds, Timer.GetCurrentTime());
+
+        while (Critter.critterCount > 5) Sort();
+        Front.powerupTypes = bomb;
+        Front.AddPowerUP();
+        Host.Wait(0.1f);
+        Sort();
+        Host.Wait(3);
+        Host.Tap();
+        Host.Wait(0.1f);
+        Sort();
+        Assert.Equal(29, Critter.critterCount);
     }
 
     [Fact]
