@@ -50,10 +50,10 @@ public class Home : MonoBehaviour
 		}
 		
 		// Sprite and sound share the same resource name, under "PlushSound/" for the sound.
-		AudioClip dogstring = Resources.Load("PlushSound/" + SearchByType(targetPlush[homeNumber])) as AudioClip;
-		if (dogstring && !IStatic.isMute) 
+		AudioClip plushSound = Resources.Load("PlushSound/" + SearchByType(targetPlush[homeNumber])) as AudioClip;
+		if (plushSound && !IStatic.isMute) 
 		{
-			AudioSource.PlayClipAtPoint(dogstring, transform.position);
+			AudioSource.PlayClipAtPoint(plushSound, transform.position);
 		}
 		
 		targets.Add (target);
@@ -72,61 +72,61 @@ public class Home : MonoBehaviour
 	/// </summary>
 	public string SearchByType (PLUSHTYPE pl)
 	{
-		int a = targetPlush.IndexOf (pl);
+		int index = targetPlush.IndexOf (pl);
 		
-		if (targetPlush [a] == PLUSHTYPE.BUG)
+		if (targetPlush [index] == PLUSHTYPE.BUG)
 		{
 			return "Plush_Ladybug";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.CAT)
+		else if (targetPlush[index] == PLUSHTYPE.CAT)
 		{
 			return "Plush_Cat";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.FOX) 
+		else if (targetPlush[index] == PLUSHTYPE.FOX) 
 		{
 			return "Plush_Fox";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.HAM) 
+		else if (targetPlush[index] == PLUSHTYPE.HAM) 
 		{
 			return "Plush_Hamster";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.PENGU)
+		else if (targetPlush[index] == PLUSHTYPE.PENGU)
 		{
 			return "Plush_Pengu";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.RAT)
+		else if (targetPlush[index] == PLUSHTYPE.RAT)
 		{
 			return "Plush_Rat";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.TIGER) 
+		else if (targetPlush[index] == PLUSHTYPE.TIGER) 
 		{
 			return "Plush_Tiger";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.TED)
+		else if (targetPlush[index] == PLUSHTYPE.TED)
 		{
 			return "Plush_Ted";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.BUNNY)
+		else if (targetPlush[index] == PLUSHTYPE.BUNNY)
 		{
 			return "Plush_Bunny";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.ELK)
+		else if (targetPlush[index] == PLUSHTYPE.ELK)
 		{
 			return "Plush_Elk";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.TURTLE) 
+		else if (targetPlush[index] == PLUSHTYPE.TURTLE) 
 		{
 			return "Plush_Turtle";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.SHEEP) 
+		else if (targetPlush[index] == PLUSHTYPE.SHEEP) 
 		{
 			return "Plush_Sheep";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.MONKEY)
+		else if (targetPlush[index] == PLUSHTYPE.MONKEY)
 		{
 			return "Plush_Monkey";
 		} 
-		else if (targetPlush[a] == PLUSHTYPE.ELEPHANT) 
+		else if (targetPlush[index] == PLUSHTYPE.ELEPHANT) 
 		{
 			return "Plush_Elephant";
 		} 

@@ -59,8 +59,8 @@ public class Plush : MonoBehaviour
 		// The first collider for this plush under a parent named "__LEFT__" or "__RIGHT__" decides
 		// the winning side; with no match LeftSideWin keeps its default true and targetPosition
 		// stays as assigned.
-		HomePlushCollider[] plohes = FindObjectsOfType(typeof(HomePlushCollider)) as HomePlushCollider[];
-		foreach(HomePlushCollider collider in plohes){
+		HomePlushCollider[] homeColliders = FindObjectsOfType(typeof(HomePlushCollider)) as HomePlushCollider[];
+		foreach(HomePlushCollider collider in homeColliders){
 			if ( collider.targetPlush == plush )
             {
 
@@ -136,8 +136,8 @@ public class Plush : MonoBehaviour
         hasPowerup = false;
         if(powerup)
         {
-            Timer s = (Timer)FindObjectOfType(typeof(Timer));
-            s.TimerPowerUPLost ("Powerup Lost");
+            Timer timer = (Timer)FindObjectOfType(typeof(Timer));
+            timer.TimerPowerUPLost ("Powerup Lost");
             Destroy(powerup);
         }
 
@@ -148,14 +148,14 @@ public class Plush : MonoBehaviour
         IStatic.SaveStreak();
         IStatic.currentStreak = 0;
 
-        RotateShinyLight L = (RotateShinyLight)FindObjectOfType(typeof(RotateShinyLight));
-        if (L)
-            L.ChangeColor();
+        RotateShinyLight shinyLight = (RotateShinyLight)FindObjectOfType(typeof(RotateShinyLight));
+        if (shinyLight)
+            shinyLight.ChangeColor();
         
         //FadeShinyLight
-        ActiveLight A = (ActiveLight)FindObjectOfType(typeof(ActiveLight));
-        if (A)
-            A.ChangeColor();
+        ActiveLight activeLight = (ActiveLight)FindObjectOfType(typeof(ActiveLight));
+        if (activeLight)
+            activeLight.ChangeColor();
 
 
         wrongChosen = true;
