@@ -79,12 +79,12 @@ public class Critter : MonoBehaviour
 				crit.name = crit.name+"_"+i;
 				// Depth shading: index 0 gets 1.0, index 4 gets 0.6, so colour is 0.6 grey and
 				// scale 1.4.
-				var randC = 1.0f - (float)i/10.0f;
-				crit.GetComponent<SpriteRenderer>().color = new Color(randC,randC,randC,1);
+				var shade = 1.0f - i/10.0f;
+				crit.GetComponent<SpriteRenderer>().color = new Color(shade,shade,shade,1);
 				// Negative sorting order draws the front plush (0) above the ones behind it (-1,
 				// -2, ...).
 				crit.GetComponent<SpriteRenderer>().sortingOrder =i * -1;
-				crit.transform.localScale = new Vector3(randC+0.8f,randC+0.8f,1);
+				crit.transform.localScale = new Vector3(shade+0.8f,shade+0.8f,1);
 				
 				if(i>=9)
 						crit.GetComponent<SpriteRenderer>().enabled = false;
@@ -111,8 +111,8 @@ public class Critter : MonoBehaviour
 			crit.transform.localPosition = new Vector3(0f,4.64f,0);
 		
 			crit.name = crit.name+"_"+10;
-			var randC = 0.2f;
-			crit.GetComponent<SpriteRenderer>().color = new Color(randC,randC,randC,1);
+			var shade = 0.2f;
+			crit.GetComponent<SpriteRenderer>().color = new Color(shade,shade,shade,1);
 			crit.GetComponent<SpriteRenderer>().sortingOrder = -8;
 			crit.transform.localScale = new Vector3(0.90000004f,0.90000004f,1);
 		
@@ -283,17 +283,17 @@ public class Critter : MonoBehaviour
 	 shinyLight.GetComponent<RotateShinyLight>().Fader();
 	 activeLight.Fader();
 
-	Plush plus = critters[0].GetComponent<Plush>();
+	Plush plush = critters[0].GetComponent<Plush>();
 
-	if(plus==null)
+	if(plush==null)
 	{
 		Debug.LogWarning("ULEEENG Plush script yok!! Ben gidirem!");
 		return;
 	}
 
-	plus.Do(left);
+	plush.Do(left);
 	// A wrong answer leaves the queue unchanged.
-	if(plus.IsWrong())
+	if(plush.IsWrong())
 		return;
 	// The counter only increments once the key already exists; it is never created here.
 	if(PlayerPrefs.HasKey(".correctplush"))
@@ -442,9 +442,8 @@ public class Critter : MonoBehaviour
 	 		
 	 		if(i < 8)
 	 		{
-	 		var tper = critters[i].transform.position;
-	 		var fy = tper.y - distanceY;
-	 		iTween.MoveTo(critters[i],iTween.Hash("y",fy,"speed",queueforwardSpeed));
+	 		var targetY = critters[i].transform.position.y - distanceY;
+	 		iTween.MoveTo(critters[i],iTween.Hash("y",targetY,"speed",queueforwardSpeed));
 	 		}
 
 	 		if(i==8)

@@ -106,7 +106,7 @@ public class LevelManager : MonoBehaviour
         timer.StopTimer();
         // Read the remaining time before CountDownFastTillEnd changes it. This whole-second value
         // caps the FillTime count-up.
-        fillTime = (int)timer.GetCurrentTime();
+        fillTime = timer.GetCurrentTime();
 		timer.CountDownFastTillEnd();
 
 		// The first FillTime tick runs right away. Later ticks run every 0.05 s through Invoke.

@@ -21,12 +21,12 @@ public class UnlockPlush : MonoBehaviour
         {
             FreePlush.instance.ShowUnlockedList();
             UnityEngine.UI.Text unlockedText = GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>();
-            int unlockedAvailabe = FreePlush.instance.unlockCount;
-            if (( 14 - unlockedAvailabe) == 0)
+            int unlockedCount = FreePlush.instance.unlockCount;
+            if (( 14 - unlockedCount) == 0)
             {
                 unlockedText.text = "Congrats!\nAll Plushes Unlocked.";
             } else
-                unlockedText.text = "Unlocked " +  unlockedAvailabe + " Plushes.\n " + ( 14 - unlockedAvailabe) + " left.";
+                unlockedText.text = "Unlocked " +  unlockedCount + " Plushes.\n " + ( 14 - unlockedCount) + " left.";
         }
 
 	}
@@ -38,16 +38,14 @@ public class UnlockPlush : MonoBehaviour
         anim.Play("SelectedAnim");
         // Stops all iTweens in the scene before starting the pulse on this one.
         iTween.Stop();
-        UnityEngine.UI.Text name = GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>();
+        UnityEngine.UI.Text nameText = GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>();
         if (!FreePlush.instance.IsNewUnlock("." + transform.parent.name))
         {       
-            string tempText = transform.parent.name;
             // Strips the two-character "P_" style prefix from the name.
-            tempText = tempText.Substring(2);
-            name.text = tempText + "\n<color=#00FF00FF>UNLOCKED</color>";
+            nameText.text = transform.parent.name.Substring(2) + "\n<color=#00FF00FF>UNLOCKED</color>";
         }
         else
-            name.text = " ???\nUnlock at " + unlockLevel;
+            nameText.text = " ???\nUnlock at " + unlockLevel;
         iTween.ScaleTo(gameObject, iTween.Hash("x", 1, "y", 1, "time", 1, "looptype", "pingpong", "easetype", "linear"));
     }
 
